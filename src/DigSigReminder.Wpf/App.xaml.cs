@@ -5,7 +5,7 @@ using System.Windows.Threading;
 namespace DigSigReminder.Wpf;
 public partial class App:Application
 {
- static string LogPath
+ internal static string LogPath
  {
   get
   {
