@@ -16,9 +16,9 @@ public partial class ExpiredDialog:Window
  private void Close_Click(object sender,RoutedEventArgs e)=>Close();
  private async void Ack_Click(object sender,RoutedEventArgs e)
  {
-  var ids=ExpiredGrid.SelectedItems.Cast<Row>().ToList();
-  if(ids.Count==0){MessageBox.Show("Chọn ít nhất 1 chứng thư.");return;}
-  foreach(var r in ids)await _main.AckExpiredAsync(r.Id);
+  var selected=ExpiredGrid.SelectedItems.Cast<Row>().ToList();
+  if(selected.Count==0){MessageBox.Show("Chọn ít nhất 1 chứng thư.");return;}
+  foreach(var r in selected)await _main.AckExpiredAsync(r.Id);
   // refresh list before closing
   await _main.RefreshFromDialogAsync();
   Close();
