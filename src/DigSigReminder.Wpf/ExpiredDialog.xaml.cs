@@ -10,8 +10,7 @@ public partial class ExpiredDialog:Window
  {
   InitializeComponent();
   _main=main;
-  var rows=expired.Select(c=>new Row{Id=c.Id,SubjectCn=c.SubjectCn??c.Name,Ca=c.Ca??"",Expires=c.Expires,DaysOver=Math.Abs(Math.Min(0,c.DaysLeft))}).ToList();
-  ExpiredGrid.ItemsSource=rows;
+  ExpiredGrid.ItemsSource=expired.Select(c=>new Row{Id=c.Id,SubjectCn=c.SubjectCn??c.Name,Ca=c.Ca??"",Expires=c.Expires,DaysOver=Math.Abs(Math.Min(0,c.DaysLeft))}).ToList();
  }
  private void Close_Click(object sender,RoutedEventArgs e)=>Close();
  private async void Ack_Click(object sender,RoutedEventArgs e)
